@@ -1,0 +1,175 @@
+using System;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+
+namespace DocumentoAlvevik.Presentation
+{
+    /// <summary>
+    /// RichTextBox with native line queries and paragraph alignment, using Win32 edit-control
+    /// messages.
+    /// </summary>
+    public class TextBoxEx : RichTextBox
+    {
+        #region Messages
+
+        private const int EM_GETLINECOUNT = 0xba;
+        private const int EM_LINEINDEX = 0xbb;
+        private const int EM_LINELENGTH = 0xc1;
+        private const int EM_SETEVENTMASK = 0x0400 + 69;
+        private const int EM_GETPARAFORMAT = 0x0400 + 61;
+        private const int EM_SETPARAFORMAT = 0x0400 + 71;
+        private const int PFM_ALIGNMENT = 0x0008;
+        private const int SCF_SELECTION = 0x0001;
+
+        #endregion
+
+        #region Structs
+
+        /// <summary>
+        /// Field order and sizes must match the native paragraph-format layout. cbSize, taken from
+        /// Marshal.SizeOf, tells the control which layout it is receiving.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential)]
+        private struct PARAFORMAT
+        {
+            public Int32 cbSize;
+            public UInt32 dwMask;
+            public Int16 wNumbering;
+            public Int16 wReserved;
+            public Int32 dxStartIndent;
+            public Int32 dxRightIndent;
+            public Int32 dxOffset;
+            public Int16 wAlignment;
+            public Int16 cTabCount;
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+            public Int32[] rgxTabs;
+            public Int32 dySpaceBefore;
+            public Int32 dySpaceAfter;
+            public Int32 dyLineSpacing;
+            public Int16 sStyle;
+            public Byte bLineSpacingRule;
+            public Byte bOutlineLevel;
+            public Int16 wShadingWeight;
+            public Int16 wShadingStyle;
+            public Int16 wNumberingStart;
+            public Int16 wNumberingStyle;
+            public Int16 wNumberingTab;
+            public Int16 wBorderSpace;
+            public Int16 wBorderWidth;
+            public Int16 wBorders;
+        }
+
+        #endregion
+
+        #region Constructor
+
+        public TextBoxEx()
+        {
+            this.Multiline = true;
+            this.ScrollBars = RichTextBoxScrollBars.Vertical;
+        }
+
+        #endregion
+
+        #region LineCount
+
+        /// <summary>
+        /// Reading Handle creates the native window if it does not exist yet. DefWndProc sends the
+        /// message straight to the native control.
+        /// </summary>
+        public int LineCount
+        {
+            get
+            {
+                Message m = Message.Create(this.Handle, EM_GETLINECOUNT, IntPtr.Zero, IntPtr.Zero);
+                this.DefWndProc(ref m);
+                return m.Result.ToInt32();
+            }
+        }
+
+        /// <summary>
+        /// Returns the character index where the given line starts.
+        /// </summary>
+        public int LineIndex(int Index)
+        {
+            Message m = Message.Create(this.Handle, EM_LINEINDEX, (IntPtr)Index, IntPtr.Zero);
+            this.DefWndProc(ref m);
+            return m.Result.ToInt32();
+        }
+
+        /// <summary>
+        /// EM_LINELENGTH takes a character index, not a line number. It returns the length of the
+        /// line that holds that character.
+        /// </summary>
+        public int LineLength(int Index)
+        {
+            Message m = Message.Create(this.Handle, EM_LINELENGTH, (IntPtr)Index, IntPtr.Zero);
+            this.DefWndProc(ref m);
+            return m.Result.ToInt32();
+        }
+
+        #endregion
+
+        #region Paragraph alignment
+
+        public TextAlign SelectionAlignment
+        {
+            get
+            {
+                PARAFORMAT fmt = new PARAFORMAT();
+                fmt.cbSize = Marshal.SizeOf(fmt);
+                SendMessage(new HandleRef(this, this.Handle), EM_GETPARAFORMAT, SCF_SELECTION, ref fmt);
+
+                // Is paragraph alignment valid?
+                if ((fmt.dwMask & PFM_ALIGNMENT) == 0)
+                    return TextAlign.Left;
+
+                return (TextAlign)fmt.wAlignment;
+            }
+
+            set
+            {
+                PARAFORMAT fmt = new PARAFORMAT();
+                fmt.cbSize = Marshal.SizeOf(fmt);
+                // Only alignment is in the mask, so the other paragraph settings of the selection
+                // stay unchanged.
+                fmt.dwMask = PFM_ALIGNMENT;
+                fmt.wAlignment = (short)value;
+                SendMessage(new HandleRef(this, this.Handle), EM_SETPARAFORMAT, SCF_SELECTION, ref fmt);
+            }
+        }
+
+        #endregion
+
+        #region Typography
+
+        private const Int32 EM_SETTYPOGRAPHYOPTIONS = 0x0400 + 202;
+        private const Int32 WM_SETREDRAW = 0x000B;
+        private const Int32 TO_ADVANCEDTYPOGRAPHY = 0x0001;
+
+        [DllImport("user32", CharSet = CharSet.Auto)]
+        private static extern Int32 SendMessage(HandleRef hWnd, Int32 msg, Int32 wParam, ref PARAFORMAT lp);
+
+        [DllImport("user32", CharSet = CharSet.Auto)]
+        private static extern Int32 SendMessage(HandleRef hWnd, Int32 msg, Int32 wParam, Int32 lParam);
+
+        #endregion
+
+        #region Custom event handling
+
+        private int updating = 0;
+        private int oldEventMask = 0;
+
+        /// <summary>
+        /// Runs each time the native handle is created or recreated. Rich edit needs advanced
+        /// typography for justified alignment to render.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            SendMessage(new HandleRef(this, this.Handle), EM_SETTYPOGRAPHYOPTIONS, TO_ADVANCEDTYPOGRAPHY, TO_ADVANCEDTYPOGRAPHY);
+        }
+
+        #endregion
+    }
+}
