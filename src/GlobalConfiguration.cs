@@ -60,10 +60,14 @@ namespace DocumentoAlvevik
 
         public static string TargetDestinatarioXls = TargetTemplatesPath + "Destinatarios.xls";
         public static string TargetRemitenteXls = TargetTemplatesPath + "Remitentes.xls";
-        public static string TempPath = RootDataPath + "\\Temp\\";
+        /// <summary>
+        /// System.Drawing opens and saves the images under these paths itself, and takes only the
+        /// system's own separator.
+        /// </summary>
+        public static string TempPath = (RootDataPath + "\\Temp\\").Replace('\\', System.IO.Path.DirectorySeparatorChar);
         public static string UserManualFile = Application.StartupPath + "\\UserManual\\Manual de Usuario - Documento Alvevik.pdf";
-        public static string BackgroundFormularioPreimpreso = Application.StartupPath + "\\Images\\BackgroundImages\\Documento Alvevik FP.png";
-        public static string BackgroundHojaBlanco = Application.StartupPath + "\\Images\\BackgroundImages\\Documento Alvevik HB.png";
+        public static string BackgroundFormularioPreimpreso = (Application.StartupPath + "\\Images\\BackgroundImages\\Documento Alvevik FP.png").Replace('\\', System.IO.Path.DirectorySeparatorChar);
+        public static string BackgroundHojaBlanco = (Application.StartupPath + "\\Images\\BackgroundImages\\Documento Alvevik HB.png").Replace('\\', System.IO.Path.DirectorySeparatorChar);
         public static string Font8Image = Application.StartupPath + "\\Images\\Tamaño 8 Arial.png";
         public static string Font10Image = Application.StartupPath + "\\Images\\Tamaño 10 Arial.png";
         public static string Font11Image = Application.StartupPath + "\\Images\\Tamaño 11 Arial.png";

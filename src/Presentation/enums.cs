@@ -21,6 +21,10 @@ namespace DocumentoAlvevik.Presentation{
     public enum EnumFontSize
     {
         /// <summary>
+        /// Sin elegir
+        /// </summary>
+        none = 0,
+        /// <summary>
         /// 8 Puntos de Altura
         /// </summary>
         pts8 = 1,
@@ -44,6 +48,10 @@ namespace DocumentoAlvevik.Presentation{
     /// </summary>
     public enum EnumPrinting
     {
+        /// <summary>
+        /// Sin elegir
+        /// </summary>
+        none = 0,
         /// <summary>
         /// Impresion en HojaBlanco
         /// </summary>

@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using Itenso.Rtf;
 using Itenso.Rtf.Converter.Html;
 using Itenso.Rtf.Support;
-using Itenso.Rtf.Tokens;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
 
@@ -233,7 +232,9 @@ namespace DocumentoAlvevik.Core.Printing
             doc.AddPage(page);
 
             XGraphics gfx = XGraphics.FromPdfPage(page);
-            XImage img = XImage.FromGdiPlusImage(b);
+            MemoryStream png = new MemoryStream();
+            b.Save(png, ImageFormat.Png);
+            XImage img = XImage.FromStream(png);
             // This centres the image on the legal page. For example, a 500 pt wide image on a 612
             // pt page gets x = 56.
             double x = (page.Width.Point - img.PointWidth) / 2,
