@@ -319,7 +319,12 @@ namespace DocumentoAlvevik
 
         public void Guardar()
         {
-            string path = string.Empty;
+            SaveFileDialog sf = new SaveFileDialog();
+            sf.Filter = "RTF Documents (*.rtf)|*.rtf";
+            sf.RestoreDirectory = true;
+            if (sf.ShowDialog() != DialogResult.OK)
+                return;
+            string path = sf.FileName;
             this.txtTexto.SaveFile(path, RichTextBoxStreamType.RichText);
         }
 
@@ -576,6 +581,15 @@ namespace DocumentoAlvevik
             this.pegarToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.txtLeftLinesCount = new System.Windows.Forms.Label();
             this.txtTexto = new DocumentoAlvevik.Presentation.TextBoxEx();
+            this.btnNegrita = new System.Windows.Forms.Button();
+            this.btnCursiva = new System.Windows.Forms.Button();
+            this.btnSubrayado = new System.Windows.Forms.Button();
+            this.btnCopiar = new System.Windows.Forms.Button();
+            this.btnCortar = new System.Windows.Forms.Button();
+            this.btnPegar = new System.Windows.Forms.Button();
+            this.btnNuevo = new System.Windows.Forms.Button();
+            this.btnAbrir = new System.Windows.Forms.Button();
+            this.btnGuardar = new System.Windows.Forms.Button();
             this.menuCopyPasteCut.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -613,18 +627,21 @@ namespace DocumentoAlvevik
             this.copiarToolStripMenuItem.Name = "copiarToolStripMenuItem";
             this.copiarToolStripMenuItem.Size = new System.Drawing.Size(161, 22);
             this.copiarToolStripMenuItem.Text = "Copiar (Ctrl + C)";
+            this.copiarToolStripMenuItem.Click += new System.EventHandler(this.btnCopiar_Click);
             // 
             // cortarToolStripMenuItem
             // 
             this.cortarToolStripMenuItem.Name = "cortarToolStripMenuItem";
             this.cortarToolStripMenuItem.Size = new System.Drawing.Size(161, 22);
             this.cortarToolStripMenuItem.Text = "Cortar (Ctrl + X)";
+            this.cortarToolStripMenuItem.Click += new System.EventHandler(this.btnCortar_Click);
             // 
             // pegarToolStripMenuItem
             // 
             this.pegarToolStripMenuItem.Name = "pegarToolStripMenuItem";
             this.pegarToolStripMenuItem.Size = new System.Drawing.Size(161, 22);
             this.pegarToolStripMenuItem.Text = "Pegar (Ctrl + V)";
+            this.pegarToolStripMenuItem.Click += new System.EventHandler(this.btnPegar_Click);
             // 
             // txtLeftLinesCount
             // 
@@ -658,6 +675,91 @@ namespace DocumentoAlvevik
             this.txtTexto.TabIndex = 3;
             this.txtTexto.Text = "Seleccione un modo de impresion para comenzar a escribir.";
             this.txtTexto.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtTexto_KeyDown);
+            this.txtTexto.TextChanged += new System.EventHandler(this.txtTexto_TextChanged);
+            // 
+            // btnNegrita
+            // 
+            this.btnNegrita.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Bold);
+            this.btnNegrita.Location = new System.Drawing.Point(0, 268);
+            this.btnNegrita.Name = "btnNegrita";
+            this.btnNegrita.Size = new System.Drawing.Size(53, 25);
+            this.btnNegrita.TabIndex = 41;
+            this.btnNegrita.Text = "N";
+            this.btnNegrita.Click += new System.EventHandler(this.btnNegrita_Click);
+            // 
+            // btnCursiva
+            // 
+            this.btnCursiva.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Italic);
+            this.btnCursiva.Location = new System.Drawing.Point(56, 268);
+            this.btnCursiva.Name = "btnCursiva";
+            this.btnCursiva.Size = new System.Drawing.Size(53, 25);
+            this.btnCursiva.TabIndex = 42;
+            this.btnCursiva.Text = "C";
+            this.btnCursiva.Click += new System.EventHandler(this.btnCursiva_Click);
+            // 
+            // btnSubrayado
+            // 
+            this.btnSubrayado.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Underline);
+            this.btnSubrayado.Location = new System.Drawing.Point(112, 268);
+            this.btnSubrayado.Name = "btnSubrayado";
+            this.btnSubrayado.Size = new System.Drawing.Size(53, 25);
+            this.btnSubrayado.TabIndex = 43;
+            this.btnSubrayado.Text = "S";
+            this.btnSubrayado.Click += new System.EventHandler(this.btnSubrayado_Click);
+            // 
+            // btnCopiar
+            // 
+            this.btnCopiar.Location = new System.Drawing.Point(168, 268);
+            this.btnCopiar.Name = "btnCopiar";
+            this.btnCopiar.Size = new System.Drawing.Size(53, 25);
+            this.btnCopiar.TabIndex = 44;
+            this.btnCopiar.Text = "Copiar";
+            this.btnCopiar.Click += new System.EventHandler(this.btnCopiar_Click);
+            // 
+            // btnCortar
+            // 
+            this.btnCortar.Location = new System.Drawing.Point(224, 268);
+            this.btnCortar.Name = "btnCortar";
+            this.btnCortar.Size = new System.Drawing.Size(53, 25);
+            this.btnCortar.TabIndex = 45;
+            this.btnCortar.Text = "Cortar";
+            this.btnCortar.Click += new System.EventHandler(this.btnCortar_Click);
+            // 
+            // btnPegar
+            // 
+            this.btnPegar.Location = new System.Drawing.Point(280, 268);
+            this.btnPegar.Name = "btnPegar";
+            this.btnPegar.Size = new System.Drawing.Size(53, 25);
+            this.btnPegar.TabIndex = 46;
+            this.btnPegar.Text = "Pegar";
+            this.btnPegar.Click += new System.EventHandler(this.btnPegar_Click);
+            // 
+            // btnNuevo
+            // 
+            this.btnNuevo.Location = new System.Drawing.Point(336, 268);
+            this.btnNuevo.Name = "btnNuevo";
+            this.btnNuevo.Size = new System.Drawing.Size(53, 25);
+            this.btnNuevo.TabIndex = 47;
+            this.btnNuevo.Text = "Nuevo";
+            this.btnNuevo.Click += new System.EventHandler(this.btnNuevo_Click);
+            // 
+            // btnAbrir
+            // 
+            this.btnAbrir.Location = new System.Drawing.Point(392, 268);
+            this.btnAbrir.Name = "btnAbrir";
+            this.btnAbrir.Size = new System.Drawing.Size(53, 25);
+            this.btnAbrir.TabIndex = 48;
+            this.btnAbrir.Text = "Abrir";
+            this.btnAbrir.Click += new System.EventHandler(this.btnAbrir_Click);
+            // 
+            // btnGuardar
+            // 
+            this.btnGuardar.Location = new System.Drawing.Point(448, 268);
+            this.btnGuardar.Name = "btnGuardar";
+            this.btnGuardar.Size = new System.Drawing.Size(53, 25);
+            this.btnGuardar.TabIndex = 49;
+            this.btnGuardar.Text = "Guardar";
+            this.btnGuardar.Click += new System.EventHandler(this.btnGuardar_Click);
             // 
             // usrTextEdit
             // 
@@ -669,8 +771,17 @@ namespace DocumentoAlvevik
             this.Controls.Add(this.txtTexto);
             this.Controls.Add(this.txtPath);
             this.Controls.Add(this.label1);
+            this.Controls.Add(this.btnNegrita);
+            this.Controls.Add(this.btnCursiva);
+            this.Controls.Add(this.btnSubrayado);
+            this.Controls.Add(this.btnCopiar);
+            this.Controls.Add(this.btnCortar);
+            this.Controls.Add(this.btnPegar);
+            this.Controls.Add(this.btnNuevo);
+            this.Controls.Add(this.btnAbrir);
+            this.Controls.Add(this.btnGuardar);
             this.Name = "usrTextEdit";
-            this.Size = new System.Drawing.Size(503, 274);
+            this.Size = new System.Drawing.Size(503, 298);
             this.Load += new System.EventHandler(this.usrTextEdit_Load);
             this.menuCopyPasteCut.ResumeLayout(false);
             this.ResumeLayout(false);
@@ -697,6 +808,16 @@ namespace DocumentoAlvevik
 
         }
 
+        /// <summary>
+        /// Checks each edit against the line limit once a print mode has enabled the editor. The
+        /// rewrite of ChangeFontSize is checked there instead.
+        /// </summary>
+        private void txtTexto_TextChanged(object sender, EventArgs e)
+        {
+            if (this.txtTexto.Enabled && !this.flagChangeFontSize)
+                this.IsMaxLenghtReached();
+        }
+
         private System.Windows.Forms.Label label1;
         private ContextMenuStrip menuCopyPasteCut;
         public ToolStripMenuItem copiarToolStripMenuItem;
@@ -704,6 +825,15 @@ namespace DocumentoAlvevik
         public ToolStripMenuItem pegarToolStripMenuItem;
 
         public Label txtLeftLinesCount;
+        private System.Windows.Forms.Button btnNegrita;
+        private System.Windows.Forms.Button btnCursiva;
+        private System.Windows.Forms.Button btnSubrayado;
+        private System.Windows.Forms.Button btnCopiar;
+        private System.Windows.Forms.Button btnCortar;
+        private System.Windows.Forms.Button btnPegar;
+        private System.Windows.Forms.Button btnNuevo;
+        private System.Windows.Forms.Button btnAbrir;
+        private System.Windows.Forms.Button btnGuardar;
 
     }
 }

@@ -83,7 +83,12 @@ namespace DocumentoAlvevik.Presentation
             {
                 Message m = Message.Create(this.Handle, EM_GETLINECOUNT, IntPtr.Zero, IntPtr.Zero);
                 this.DefWndProc(ref m);
-                return m.Result.ToInt32();
+                int lineas = m.Result.ToInt32();
+                // Mono answers 0 to the message; there the control's own line numbering counts
+                // the lines as laid out.
+                if (lineas == 0)
+                    lineas = this.GetLineFromCharIndex(this.TextLength) + 1;
+                return lineas;
             }
         }
 

@@ -14,7 +14,10 @@ namespace BrowserCapture
 {
     public static class Program
     {
-        private const int Ancho = 486;
+        /// <summary>
+        /// The width of the body editor's text under Mono, so that the body wraps as it was counted.
+        /// </summary>
+        private const int Ancho = 570;
 
         public static int Main(string[] args)
         {

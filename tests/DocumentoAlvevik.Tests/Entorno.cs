@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -20,6 +21,22 @@ namespace DocumentoAlvevik.Tests
                     campo.SetValue(null, carpeta + valor.Substring(Application.StartupPath.Length));
             }
             Program.Inicializar();
+        }
+
+        /// <summary>
+        /// How many jobs the CUPS queues hold or have held.
+        /// </summary>
+        public static int Trabajos()
+        {
+            ProcessStartInfo info = new ProcessStartInfo("lpstat", "-W all -o");
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            using (Process lpstat = Process.Start(info))
+            {
+                string salida = lpstat.StandardOutput.ReadToEnd();
+                lpstat.WaitForExit();
+                return salida.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
+            }
         }
     }
 }

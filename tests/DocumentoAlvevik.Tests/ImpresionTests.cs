@@ -31,5 +31,17 @@ namespace DocumentoAlvevik.Tests
             Assert.Equal(6, documento.PageCount);
             Assert.Equal(1008, documento.Pages[5].Height.Point, 0);
         }
+
+        [Fact]
+        public void PrintToPrinter_CancelarElAvisoNoImprimeNada()
+        {
+            int antes = Entorno.Trabajos();
+            using (Contestador contestador = new Contestador(System.Windows.Forms.DialogResult.OK, System.Windows.Forms.DialogResult.Cancel))
+            {
+                Printer.PrintToPrinter(new usrTextEdit().GetTextControl());
+                Assert.Equal(2, contestador.Vistos.Count);
+            }
+            Assert.Equal(antes, Entorno.Trabajos());
+        }
     }
 }

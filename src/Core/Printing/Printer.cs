@@ -49,9 +49,9 @@ namespace DocumentoAlvevik.Core.Printing
 
             if (result == DialogResult.OK) 
             {
-                // The OK/Cancel result is not read, so printing goes ahead whichever button is
-                // pressed.
-                MessageBox.Show("Esta operación puede tomar algunos minutos.\n\r\n\r ASEGURESE QUE LA IMPRESORA TENGA HOJAS OFICIO CARGADAS", "Documento Alvevik", MessageBoxButtons.OKCancel, MessageBoxIcon.Information);
+                // Printing goes ahead only when the warning is confirmed with OK.
+                if (MessageBox.Show("Esta operación puede tomar algunos minutos.\n\r\n\r ASEGURESE QUE LA IMPRESORA TENGA HOJAS OFICIO CARGADAS", "Documento Alvevik", MessageBoxButtons.OKCancel, MessageBoxIcon.Information) != DialogResult.OK)
+                    return;
                 pd = new PrintDocument();
                 pd.PrinterSettings = pDialog.PrinterSettings;
                 pd.BeginPrint += new PrintEventHandler(printDoc_BeginPrint);
@@ -148,9 +148,8 @@ namespace DocumentoAlvevik.Core.Printing
             // Each print job draws exactly one page. The three copies come from the Copies setting
             // kept from the dialog.
             e.HasMorePages = false;
-            // The Graphics object and the bitmap are released so the output PNG file is not held
-            // open between pages.
-            e.Graphics.Dispose();
+            // The bitmap is released so the output PNG file is not held open between pages. The
+            // Graphics belongs to the print controller, which still draws the page with it.
             img.Dispose();
         }
         /// <summary>

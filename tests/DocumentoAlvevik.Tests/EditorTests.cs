@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DocumentoAlvevik.Presentation;
+using Xunit;
+
+namespace DocumentoAlvevik.Tests
+{
+    public class EditorTests : IDisposable
+    {
+        private readonly Form ventana = new Form();
+        private readonly usrTextEdit editor = new usrTextEdit();
+
+        public EditorTests()
+        {
+            Entorno.Preparar();
+            this.ventana.Controls.Add(this.editor);
+            this.ventana.Show();
+            this.editor.txtTexto.Enabled = true;
+            this.editor.Nuevo();
+            this.editor.UpdateMaxLines(EnumPrinting.HojaBlanco);
+        }
+
+        public void Dispose()
+        {
+            this.ventana.Dispose();
+        }
+
+        private void Click(string boton)
+        {
+            ((Button)this.editor.Controls.Find(boton, false).Single()).PerformClick();
+        }
+
+        [Fact]
+        public void Escribir_MasLineasQueElLimiteSeDeshaceConElMensaje()
+        {
+            this.editor.txtTexto.SelectedText = string.Join("\n", Enumerable.Repeat("linea", 44));
+            Assert.Equal(44, this.editor.txtTexto.LineCount);
+            Assert.Equal("0", this.editor.txtLeftLinesCount.Text);
+
+            using (Contestador contestador = new Contestador(DialogResult.OK))
+            {
+                this.editor.txtTexto.SelectedText = "\nuna de mas";
+                Assert.Single(contestador.Vistos);
+            }
+            Assert.Equal(44, this.editor.txtTexto.LineCount);
+            Assert.DoesNotContain("una de mas", this.editor.txtTexto.Text);
+        }
+
+        [Fact]
+        public void Botones_DanFormatoCortanPeganYLimpian()
+        {
+            this.editor.txtTexto.SelectedText = "Hola";
+            this.editor.txtTexto.SelectAll();
+            this.Click("btnNegrita");
+            this.Click("btnCursiva");
+            this.Click("btnSubrayado");
+            Assert.Equal(System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic | System.Drawing.FontStyle.Underline, this.editor.txtTexto.SelectionFont.Style);
+
+            this.Click("btnCortar");
+            Assert.Equal(string.Empty, this.editor.txtTexto.Text);
+            this.Click("btnPegar");
+            Assert.Equal("Hola", this.editor.txtTexto.Text.TrimEnd());
+            this.editor.txtTexto.SelectAll();
+            this.Click("btnCopiar");
+            this.editor.txtTexto.Select(4, 0);
+            this.Click("btnPegar");
+            Assert.Equal("HolaHola", this.editor.txtTexto.Text.TrimEnd());
+            this.editor.txtTexto.Select(0, 1);
+            Assert.True(this.editor.txtTexto.SelectionFont.Bold);
+
+            this.Click("btnNuevo");
+            Assert.Equal(string.Empty, this.editor.txtTexto.Text);
+        }
+
+        [Fact]
+        public void MenuContextual_CopiaCortaYPega()
+        {
+            this.editor.txtTexto.SelectedText = "Hola";
+            this.editor.txtTexto.SelectAll();
+            this.editor.copiarToolStripMenuItem.PerformClick();
+            this.editor.txtTexto.Select(4, 0);
+            this.editor.pegarToolStripMenuItem.PerformClick();
+            Assert.Equal("HolaHola", this.editor.txtTexto.Text.TrimEnd());
+
+            this.editor.txtTexto.Select(0, 4);
+            this.editor.cortarToolStripMenuItem.PerformClick();
+            Assert.Equal("Hola", this.editor.txtTexto.Text.TrimEnd());
+        }
+
+        [Fact]
+        public void GuardarYAbrir_PidenElArchivoConSuDialogo()
+        {
+            string archivo = Path.Combine(Path.GetTempPath(), "cuerpo.rtf");
+            File.Delete(archivo);
+            this.editor.txtTexto.SelectedText = "Cuerpo guardado";
+
+            using (new Contestador(archivo))
+                this.Click("btnGuardar");
+            Assert.True(File.Exists(archivo));
+            this.Click("btnNuevo");
+            using (new Contestador(archivo))
+                this.Click("btnAbrir");
+
+            Assert.Equal("Cuerpo guardado", this.editor.txtTexto.Text.TrimEnd());
+        }
+    }
+}
