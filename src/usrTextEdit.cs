@@ -804,18 +804,28 @@ namespace DocumentoAlvevik
             if (e.KeyCode == Keys.V && lastKey.Equals(Keys.ControlKey))
                 IsPasted = true;
 
+            // Mono keeps no undo step for a new line, so IsMaxLenghtReached could not take one back:
+            // a new line past the limit is refused here, with the same message once the key is done.
+            if (e.KeyCode == Keys.Enter && this.txtTexto.LineCount >= TotalMaxLines)
+            {
+                e.SuppressKeyPress = true;
+                this.BeginInvoke(new MethodInvoker(delegate { MessageBox.Show("El cuerpo de la Carta Documento no puede superar las " + TotalMaxLines + " líneas."); }));
+            }
+
             lastKey = e.KeyCode;
 
         }
 
         /// <summary>
         /// Checks each edit against the line limit once a print mode has enabled the editor. The
-        /// rewrite of ChangeFontSize is checked there instead.
+        /// rewrite of ChangeFontSize is checked there instead. The check waits until the edit is
+        /// done: under Mono a message shown in the middle of a keystroke leaves the selection
+        /// broken, and SelectAll then selects nothing.
         /// </summary>
         private void txtTexto_TextChanged(object sender, EventArgs e)
         {
             if (this.txtTexto.Enabled && !this.flagChangeFontSize)
-                this.IsMaxLenghtReached();
+                this.BeginInvoke(new MethodInvoker(delegate { this.IsMaxLenghtReached(); }));
         }
 
         private System.Windows.Forms.Label label1;

@@ -1,7 +1,7 @@
 // Stand-in for BrowserCapture.exe, a program that renders a web page into an image (a renderer,
 // not rebuilt here). It takes --url=<html file> --out=<png file>, and draws the page's text, tags
 // stripped and each paragraph on a line of its own, wrapped, in black on white, at the first
-// font size that the page names (10 pt where it names none).
+// font size that a paragraph names (10 pt where none does).
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -34,9 +34,10 @@ namespace BrowserCapture
             }
 
             string html = File.ReadAllText(url, Encoding.UTF8);
-            Match tamanio = Regex.Match(html, @"font-size:\s*([0-9.]+)pt");
+            Match tamanio = Regex.Match(html, @"<p[^>]*font-size:\s*([0-9.]+)pt");
             float puntos = tamanio.Success ? float.Parse(tamanio.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) : 10F;
-            string texto = Regex.Replace(html, @"<(p|br|div|li|h[1-6])\b[^>]*>", "\n", RegexOptions.IgnoreCase);
+            string texto = Regex.Replace(html, @"<br\s*/?>\s*</p>", string.Empty, RegexOptions.IgnoreCase);
+            texto = Regex.Replace(texto, @"<(p|br|div|li|h[1-6])\b[^>]*>", "\n", RegexOptions.IgnoreCase);
             texto = WebUtility.HtmlDecode(Regex.Replace(texto, "<[^>]*>", string.Empty)).Trim('\n', '\r');
 
             using (Font fuente = new Font("Arial", puntos))

@@ -36,16 +36,33 @@ namespace DocumentoAlvevik.Tests
         public void Escribir_MasLineasQueElLimiteSeDeshaceConElMensaje()
         {
             this.editor.txtTexto.SelectedText = string.Join("\n", Enumerable.Repeat("linea", 44));
+            Application.DoEvents();
             Assert.Equal(44, this.editor.txtTexto.LineCount);
             Assert.Equal("0", this.editor.txtLeftLinesCount.Text);
 
             using (Contestador contestador = new Contestador(DialogResult.OK))
             {
                 this.editor.txtTexto.SelectedText = "\nuna de mas";
+                Application.DoEvents();
                 Assert.Single(contestador.Vistos);
             }
             Assert.Equal(44, this.editor.txtTexto.LineCount);
             Assert.DoesNotContain("una de mas", this.editor.txtTexto.Text);
+        }
+
+        [Fact]
+        public void NuevaLineaEnElLimite_SeRechazaConElMensaje()
+        {
+            this.editor.txtTexto.SelectedText = string.Join("\n", Enumerable.Repeat("linea", 44));
+            KeyEventArgs enter = new KeyEventArgs(Keys.Enter);
+
+            using (Contestador contestador = new Contestador(DialogResult.OK))
+            {
+                typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(this.editor.txtTexto, new object[] { enter });
+                Application.DoEvents();
+                Assert.Single(contestador.Vistos);
+            }
+            Assert.True(enter.SuppressKeyPress);
         }
 
         [Fact]

@@ -52,6 +52,7 @@ namespace DocumentoAlvevik.Tests
         private void Escribir(string texto)
         {
             this.ventana.usrTextEdit.txtTexto.SelectedText = texto;
+            Application.DoEvents();
         }
 
         [Fact]
@@ -70,6 +71,7 @@ namespace DocumentoAlvevik.Tests
 
             Assert.Equal(0, this.ventana.cmbTipoImpresion.SelectedIndex);
             Assert.Equal(EnumTipoImpresion.HojaBlanco, GlobalConfiguration.CartaDocumento.enumTipoImpresion);
+            Assert.Contains("linea", this.ventana.usrTextEdit.GetTextControl());
         }
 
         [Fact]
