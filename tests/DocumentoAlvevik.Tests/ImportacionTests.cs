@@ -76,7 +76,9 @@ namespace DocumentoAlvevik.Tests
             string sdf = Path.Combine(carpetaAnterior, "Documento_Alvevik.sdf");
             string rtf = Path.Combine(carpetaAnterior, "carta.rtf");
             File.WriteAllText(rtf, @"{\rtf1 Cuerpo anterior\par}");
-            File.Delete(sdf);
+            string respaldo = sdf + ".respaldo";
+            if (File.Exists(sdf))
+                File.Move(sdf, respaldo);
             using (SqliteConnection cnn = new SqliteConnection("Data Source=" + sdf))
             {
                 cnn.Open();
@@ -102,6 +104,8 @@ namespace DocumentoAlvevik.Tests
             finally
             {
                 File.Delete(sdf);
+                if (File.Exists(respaldo))
+                    File.Move(respaldo, sdf);
             }
 
             Assert.True(GlobalConfiguration.HasPreviousVersion);
