@@ -146,6 +146,109 @@ namespace DocumentoAlvevik.Presentation
 
         #endregion
 
+        #region Paste
+
+        private string rtfAntesDePegar;
+        private int largoAntesDePegar;
+        private bool pegando;
+
+        /// <summary>
+        /// Under Mono, setting SelectedRtf, and so Paste and Ctrl+V, with the caret on an empty line
+        /// that another empty line follows inserts the text and then throws NullReferenceException in
+        /// Document.PositionCaret. A space put at the start of the next line for the time of the
+        /// insertion keeps the caret's line out of that case; it is taken out again afterwards. The
+        /// steps raise a single TextChanged, once the paste is done, and Undo takes back the paste.
+        /// </summary>
+        private void InsertarFueraDeLineasVacias(MethodInvoker insertar)
+        {
+            string rtfAntes = this.Rtf;
+            int largoAntes = this.TextLength;
+            this.pegando = true;
+            this.SelectedText = "";
+            int inicio = this.SelectionStart;
+            string resto = this.Text.Substring(inicio);
+            if ((inicio == 0 || this.Text[inicio - 1] == '\n') && (resto == "\n" || resto.StartsWith("\n\n")))
+            {
+                int despuesDelEspacio = this.TextLength - inicio - 1;
+                this.Select(inicio + 1, 0);
+                this.SelectedText = " ";
+                this.Select(inicio, 0);
+                insertar();
+                int caret = this.SelectionStart;
+                this.Select(this.TextLength - despuesDelEspacio - 1, 1);
+                this.SelectedText = "";
+                this.Select(caret, 0);
+            }
+            else
+            {
+                insertar();
+            }
+            this.pegando = false;
+            this.rtfAntesDePegar = rtfAntes;
+            this.largoAntesDePegar = largoAntes;
+            this.OnTextChanged(EventArgs.Empty);
+        }
+
+        public new string SelectedRtf
+        {
+            get { return base.SelectedRtf; }
+            set { this.InsertarFueraDeLineasVacias(delegate { base.SelectedRtf = value; }); }
+        }
+
+        public new void Paste()
+        {
+            this.InsertarFueraDeLineasVacias(delegate { base.Paste(); });
+        }
+
+        /// <summary>
+        /// Mono leaves no undo step for an RTF insertion, so the text from before the last paste is
+        /// put back whole. Setting Rtf adds an empty line at the end under Mono; it is taken out.
+        /// </summary>
+        public new void Undo()
+        {
+            if (this.rtfAntesDePegar == null)
+            {
+                base.Undo();
+                return;
+            }
+            string rtfAntes = this.rtfAntesDePegar;
+            this.rtfAntesDePegar = null;
+            this.Rtf = rtfAntes;
+            if (this.TextLength > this.largoAntesDePegar)
+            {
+                this.Select(this.largoAntesDePegar, this.TextLength - this.largoAntesDePegar);
+                this.SelectedText = "";
+            }
+        }
+
+        public new void ClearUndo()
+        {
+            this.rtfAntesDePegar = null;
+            base.ClearUndo();
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            if (!this.pegando)
+                base.OnTextChanged(e);
+        }
+
+        /// <summary>
+        /// Mono pastes Ctrl+V after the KeyDown handlers unless one of them handled the key, so
+        /// Ctrl+V is handled here and goes through Paste above.
+        /// </summary>
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (e.KeyData == (Keys.Control | Keys.V) && !e.Handled)
+            {
+                e.Handled = true;
+                this.Paste();
+            }
+        }
+
+        #endregion
+
         #region Typography
 
         private const Int32 EM_SETTYPOGRAPHYOPTIONS = 0x0400 + 202;

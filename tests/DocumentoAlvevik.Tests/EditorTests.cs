@@ -92,6 +92,58 @@ namespace DocumentoAlvevik.Tests
         }
 
         [Fact]
+        public void Pegar_EnLineaVaciaQueSigueOtraVacia_PegaUnaVezYSigue()
+        {
+            this.editor.txtTexto.SelectedText = "Hola";
+            this.editor.txtTexto.Select(0, 4);
+            this.Click("btnNegrita");
+            this.Click("btnCopiar");
+            this.editor.txtTexto.Select(4, 0);
+            this.editor.txtTexto.SelectedText = "\n\n";
+            this.editor.txtTexto.Select(5, 0);
+
+            this.Click("btnPegar");
+            Application.DoEvents();
+            // The temporary control's Rtf adds an empty paragraph under Mono.
+            Assert.Equal("Hola\nHola\n\n", this.editor.txtTexto.Text);
+            Assert.Equal("40", this.editor.txtLeftLinesCount.Text);
+            this.editor.txtTexto.Select(5, 4);
+            Assert.True(this.editor.txtTexto.SelectionFont.Bold);
+
+            this.editor.txtTexto.Select(10, 0);
+            KeyEventArgs pegar = new KeyEventArgs(Keys.Control | Keys.V);
+            typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(this.editor.txtTexto, new object[] { pegar });
+            Application.DoEvents();
+            Assert.Equal("Hola\nHola\nHola\n", this.editor.txtTexto.Text);
+            Assert.Equal("40", this.editor.txtLeftLinesCount.Text);
+        }
+
+        [Fact]
+        public void Pegar_MasLineasQueElLimiteSeDeshaceConUnMensaje()
+        {
+            this.editor.txtTexto.SelectedText = "Hola";
+            this.editor.txtTexto.Select(0, 4);
+            this.Click("btnCopiar");
+            string cuerpo = string.Join("\n", Enumerable.Repeat("linea", 42)) + "\n\n";
+            this.editor.txtTexto.SelectAll();
+            this.editor.txtTexto.SelectedText = cuerpo;
+            Application.DoEvents();
+            this.editor.txtTexto.Select(cuerpo.Length - 1, 0);
+
+            using (Contestador contestador = new Contestador(Enumerable.Repeat<object>(DialogResult.OK, 10).ToArray()))
+            {
+                this.Click("btnPegar");
+                for (int i = 0; i < 10; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Single(contestador.Vistos);
+            }
+            Assert.Equal(cuerpo, this.editor.txtTexto.Text);
+        }
+
+        [Fact]
         public void MenuContextual_CopiaCortaYPega()
         {
             this.editor.txtTexto.SelectedText = "Hola";
