@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 
 namespace DocumentoAlvevik.Presentation
 {
@@ -146,10 +147,31 @@ namespace DocumentoAlvevik.Presentation
 
         #endregion
 
+        #region Rtf
+
+        /// <summary>
+        /// Under Mono the getter writes a \par after the last line too, as long as that line keeps a
+        /// line ending (it loses it only when the text's end is deleted), and the setter makes a new,
+        /// empty line of it, so each round trip of Rtf would add a line at the end. The getter leaves
+        /// that last \par out, so the text comes back as it was written.
+        /// </summary>
+        public new string Rtf
+        {
+            get
+            {
+                string rtf = base.Rtf;
+                if (Type.GetType("Mono.Runtime") != null && Regex.Matches(rtf, @"\\par\b").Count > this.Text.Split('\n').Length - 1)
+                    rtf = rtf.Remove(rtf.LastIndexOf("\\par"), 4);
+                return rtf;
+            }
+            set { base.Rtf = value; }
+        }
+
+        #endregion
+
         #region Paste
 
         private string rtfAntesDePegar;
-        private int largoAntesDePegar;
         private bool pegando;
 
         /// <summary>
@@ -162,7 +184,6 @@ namespace DocumentoAlvevik.Presentation
         private void InsertarFueraDeLineasVacias(MethodInvoker insertar)
         {
             string rtfAntes = this.Rtf;
-            int largoAntes = this.TextLength;
             this.pegando = true;
             this.SelectedText = "";
             int inicio = this.SelectionStart;
@@ -185,7 +206,6 @@ namespace DocumentoAlvevik.Presentation
             }
             this.pegando = false;
             this.rtfAntesDePegar = rtfAntes;
-            this.largoAntesDePegar = largoAntes;
             this.OnTextChanged(EventArgs.Empty);
         }
 
@@ -202,7 +222,7 @@ namespace DocumentoAlvevik.Presentation
 
         /// <summary>
         /// Mono leaves no undo step for an RTF insertion, so the text from before the last paste is
-        /// put back whole. Setting Rtf adds an empty line at the end under Mono; it is taken out.
+        /// put back whole.
         /// </summary>
         public new void Undo()
         {
@@ -214,11 +234,6 @@ namespace DocumentoAlvevik.Presentation
             string rtfAntes = this.rtfAntesDePegar;
             this.rtfAntesDePegar = null;
             this.Rtf = rtfAntes;
-            if (this.TextLength > this.largoAntesDePegar)
-            {
-                this.Select(this.largoAntesDePegar, this.TextLength - this.largoAntesDePegar);
-                this.SelectedText = "";
-            }
         }
 
         public new void ClearUndo()

@@ -104,12 +104,13 @@ namespace DocumentoAlvevik.Tests
 
             this.Click("btnPegar");
             Application.DoEvents();
-            // The temporary control's Rtf adds an empty paragraph under Mono.
-            Assert.Equal("Hola\nHola\n\n", this.editor.txtTexto.Text);
-            Assert.Equal("40", this.editor.txtLeftLinesCount.Text);
+            Assert.Equal("Hola\nHola\n", this.editor.txtTexto.Text);
+            Assert.Equal("41", this.editor.txtLeftLinesCount.Text);
             this.editor.txtTexto.Select(5, 4);
             Assert.True(this.editor.txtTexto.SelectionFont.Bold);
 
+            this.editor.txtTexto.Select(10, 0);
+            this.editor.txtTexto.SelectedText = "\n";
             this.editor.txtTexto.Select(10, 0);
             KeyEventArgs pegar = new KeyEventArgs(Keys.Control | Keys.V);
             typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(this.editor.txtTexto, new object[] { pegar });
@@ -121,8 +122,8 @@ namespace DocumentoAlvevik.Tests
         [Fact]
         public void Pegar_MasLineasQueElLimiteSeDeshaceConUnMensaje()
         {
-            this.editor.txtTexto.SelectedText = "Hola";
-            this.editor.txtTexto.Select(0, 4);
+            this.editor.txtTexto.SelectedText = "Hola\nHola";
+            this.editor.txtTexto.Select(0, 9);
             this.Click("btnCopiar");
             string cuerpo = string.Join("\n", Enumerable.Repeat("linea", 42)) + "\n\n";
             this.editor.txtTexto.SelectAll();

@@ -75,11 +75,27 @@ namespace DocumentoAlvevik.Tests
         }
 
         [Fact]
+        public void TamanioDeFuente_CadaCambioDejaLasLineasDelCuerpoComoEstaban()
+        {
+            this.Escribir("Hola mundo");
+            foreach (int indice in new[] { 0, 1, 2, 1, 0, 1 })
+            {
+                this.ventana.cmbTamanioFuente.SelectedIndex = indice;
+                Application.DoEvents();
+                Assert.Equal(1, this.ventana.usrTextEdit.txtTexto.LineCount);
+            }
+
+            Assert.Equal("Hola mundo", this.ventana.usrTextEdit.txtTexto.Text);
+            Assert.Equal("43", this.ventana.usrTextEdit.txtLeftLinesCount.Text);
+        }
+
+        [Fact]
         public void TamanioDeFuente_CambiaElCuerpoYVuelveAlAnteriorSiElTextoNoEntra()
         {
             this.Escribir(string.Join("\n", Enumerable.Repeat(string.Join(" ", Enumerable.Repeat("palabras", 10)), 28)));
             this.ventana.cmbTamanioFuente.SelectedIndex = 0;
             Assert.Contains(@"\fs16", this.ventana.usrTextEdit.txtTexto.Rtf);
+            int lineas = this.ventana.usrTextEdit.txtTexto.LineCount;
 
             using (Contestador contestador = new Contestador(DialogResult.OK))
             {
@@ -89,6 +105,7 @@ namespace DocumentoAlvevik.Tests
 
             Assert.Equal(0, this.ventana.cmbTamanioFuente.SelectedIndex);
             Assert.DoesNotContain(@"\fs22", this.ventana.usrTextEdit.txtTexto.Rtf);
+            Assert.Equal(lineas, this.ventana.usrTextEdit.txtTexto.LineCount);
         }
 
         [Fact]
