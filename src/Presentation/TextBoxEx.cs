@@ -187,8 +187,9 @@ namespace DocumentoAlvevik.Presentation
             this.pegando = true;
             this.SelectedText = "";
             int inicio = this.SelectionStart;
-            string resto = this.Text.Substring(inicio);
-            if ((inicio == 0 || this.Text[inicio - 1] == '\n') && (resto == "\n" || resto.StartsWith("\n\n")))
+            string texto = this.Text;
+            string resto = texto.Substring(inicio);
+            if ((inicio == 0 || texto[inicio - 1] == '\n') && (resto == "\n" || resto.StartsWith("\n\n")))
             {
                 int despuesDelEspacio = this.TextLength - inicio - 1;
                 this.Select(inicio + 1, 0);
@@ -231,9 +232,8 @@ namespace DocumentoAlvevik.Presentation
                 base.Undo();
                 return;
             }
-            string rtfAntes = this.rtfAntesDePegar;
+            this.Rtf = this.rtfAntesDePegar;
             this.rtfAntesDePegar = null;
-            this.Rtf = rtfAntes;
         }
 
         public new void ClearUndo()

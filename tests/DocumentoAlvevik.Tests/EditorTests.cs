@@ -32,6 +32,11 @@ namespace DocumentoAlvevik.Tests
             ((Button)this.editor.Controls.Find(boton, false).Single()).PerformClick();
         }
 
+        private void Tecla(KeyEventArgs tecla)
+        {
+            typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(this.editor.txtTexto, new object[] { tecla });
+        }
+
         [Fact]
         public void Escribir_MasLineasQueElLimiteSeDeshaceConElMensaje()
         {
@@ -58,7 +63,7 @@ namespace DocumentoAlvevik.Tests
 
             using (Contestador contestador = new Contestador(DialogResult.OK))
             {
-                typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(this.editor.txtTexto, new object[] { enter });
+                this.Tecla(enter);
                 Application.DoEvents();
                 Assert.Single(contestador.Vistos);
             }
@@ -113,7 +118,7 @@ namespace DocumentoAlvevik.Tests
             this.editor.txtTexto.SelectedText = "\n";
             this.editor.txtTexto.Select(10, 0);
             KeyEventArgs pegar = new KeyEventArgs(Keys.Control | Keys.V);
-            typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(this.editor.txtTexto, new object[] { pegar });
+            this.Tecla(pegar);
             Application.DoEvents();
             Assert.Equal("Hola\nHola\nHola\n", this.editor.txtTexto.Text);
             Assert.Equal("40", this.editor.txtLeftLinesCount.Text);
