@@ -349,7 +349,7 @@ namespace DocumentoAlvevik
 
         /// <summary>
         /// RTF \fs values are in half-points: fs16 is 8 pt, fs20 is 10 pt and fs22 is 11 pt. Both
-        /// other sizes are rewritten to the target. Returns true when the new size fits the current
+        /// other sizes are rewritten to the target. Returns true when the text fits the new size's
         /// line limit; otherwise the original RTF is restored and it returns false.
         /// </summary>
         public bool ChangeFontSize(EnumFontSize size)
@@ -373,17 +373,16 @@ namespace DocumentoAlvevik
                     this.txtTexto.Rtf = this.txtTexto.Rtf.Replace("fs20", "fs22");
                     break;
             }
-            // This check uses the old line limit. It runs against the rewritten text, since a
-            // larger font wraps into more lines.
-            bool ret = IsMaxLenghtReached();
+            // The rewritten text is checked against the new size's limit, since a larger font
+            // wraps into more lines. A refused size puts back the text, the limit and the size.
+            int TotalMaxLinesLastValue = TotalMaxLines;
+            EnumFontSize fontSizeLastValue = this.selectedFontSize;
+            bool ret = !this.UpdateMaxLines(size);
             if (ret) 
             { 
                 this.txtTexto.Rtf = rtfBackup; 
-            }
-            else
-            { 
-                // Recomputes the limit for the new size only after the text has been accepted.
-                this.UpdateMaxLines(size); 
+                TotalMaxLines = TotalMaxLinesLastValue;
+                this.selectedFontSize = fontSizeLastValue;
             }
 
             flagChangeFontSize = false;
@@ -490,10 +489,10 @@ namespace DocumentoAlvevik
 
         /// <summary>
         /// Same as the print-mode overload, but keyed on the font size. It defaults the print mode
-        /// to HojaBlanco. The result of the final check is not returned; the check is called for
-        /// its effects on the label and the undo buffer.
+        /// to HojaBlanco. Returns false when the text exceeds the new limit; the caller puts back
+        /// what it changed.
         /// </summary>
-        public void UpdateMaxLines(EnumFontSize fontSize)
+        public bool UpdateMaxLines(EnumFontSize fontSize)
         {
             LoadCoords();
             if (this.selectedPrinting == EnumPrinting.none)
@@ -523,7 +522,7 @@ namespace DocumentoAlvevik
                     break;
             }
 
-            this.IsMaxLenghtReached();
+            return !this.IsMaxLenghtReached();
         }
 
         /// <summary>

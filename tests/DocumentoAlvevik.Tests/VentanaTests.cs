@@ -90,12 +90,11 @@ namespace DocumentoAlvevik.Tests
         }
 
         [Fact]
-        public void TamanioDeFuente_CambiaElCuerpoYVuelveAlAnteriorSiElTextoNoEntra()
+        public void TamanioDeFuente_SeMideConElLimiteDelNuevoTamanioYVuelveAlAnteriorSiElTextoNoEntra()
         {
-            this.Escribir(string.Join("\n", Enumerable.Repeat(string.Join(" ", Enumerable.Repeat("palabras", 10)), 28)));
-            this.ventana.cmbTamanioFuente.SelectedIndex = 0;
-            Assert.Contains(@"\fs16", this.ventana.usrTextEdit.txtTexto.Rtf);
-            int lineas = this.ventana.usrTextEdit.txtTexto.LineCount;
+            this.Escribir(string.Join("\n", Enumerable.Range(1, 42).Select(i => "l" + i)));
+            string texto = this.ventana.usrTextEdit.txtTexto.Text;
+            Assert.Equal("2", this.ventana.usrTextEdit.txtLeftLinesCount.Text);
 
             using (Contestador contestador = new Contestador(DialogResult.OK))
             {
@@ -103,9 +102,15 @@ namespace DocumentoAlvevik.Tests
                 Assert.Single(contestador.Vistos);
             }
 
-            Assert.Equal(0, this.ventana.cmbTamanioFuente.SelectedIndex);
+            Assert.Equal(1, this.ventana.cmbTamanioFuente.SelectedIndex);
             Assert.DoesNotContain(@"\fs22", this.ventana.usrTextEdit.txtTexto.Rtf);
-            Assert.Equal(lineas, this.ventana.usrTextEdit.txtTexto.LineCount);
+            Assert.Equal(texto, this.ventana.usrTextEdit.txtTexto.Text);
+            Assert.Equal("2", this.ventana.usrTextEdit.txtLeftLinesCount.Text);
+
+            this.ventana.cmbTamanioFuente.SelectedIndex = 0;
+            Assert.Equal(0, this.ventana.cmbTamanioFuente.SelectedIndex);
+            Assert.Contains(@"\fs16", this.ventana.usrTextEdit.txtTexto.Rtf);
+            Assert.Equal("13", this.ventana.usrTextEdit.txtLeftLinesCount.Text);
         }
 
         [Fact]
