@@ -167,6 +167,17 @@ namespace DocumentoAlvevik.Presentation
             set { base.Rtf = value; }
         }
 
+        /// <summary>
+        /// Under Mono LoadFile raises no TextChanged (Windows does), so an opened file is raised
+        /// here, and is checked against the line limit like any edit.
+        /// </summary>
+        public new void LoadFile(string path, RichTextBoxStreamType fileType)
+        {
+            base.LoadFile(path, fileType);
+            if (Type.GetType("Mono.Runtime") != null)
+                this.OnTextChanged(EventArgs.Empty);
+        }
+
         #endregion
 
         #region Paste

@@ -213,5 +213,31 @@ namespace DocumentoAlvevik.Tests
             Assert.Equal(plantilla.RtfPath, GlobalConfiguration.SelectedTemplateRtf);
             Assert.Equal("Texto de la plantilla", this.ventana.usrTextEdit.txtTexto.Text.TrimEnd());
         }
+
+        [Fact]
+        public void ElegirPlantilla_CuentaSusLineasYSiNoEntraMuestraElMensajeUnaVez()
+        {
+            foreach (int lineas in new[] { 10, 60 })
+                File.WriteAllText(Path.Combine(Path.GetTempPath(), lineas + "lineas.rtf"), @"{\rtf1\ansi " + string.Join(@"\par ", Enumerable.Range(1, lineas)) + "}");
+
+            using (new Contestador(Path.Combine(Path.GetTempPath(), "10lineas.rtf")))
+                this.ventana.btnImportarPlantilla.PerformClick();
+            this.ventana.lstPlantillas.SelectedIndex = this.ventana.lstPlantillas.Items.Count - 1;
+            Application.DoEvents();
+            Assert.Equal(10, this.ventana.usrTextEdit.txtTexto.LineCount);
+            Assert.Equal("34", this.ventana.usrTextEdit.txtLeftLinesCount.Text);
+
+            using (Contestador contestador = new Contestador(new object[] { Path.Combine(Path.GetTempPath(), "60lineas.rtf") }.Concat(Enumerable.Repeat<object>(DialogResult.OK, 5)).ToArray()))
+            {
+                this.ventana.btnImportarPlantilla.PerformClick();
+                this.ventana.lstPlantillas.SelectedIndex = this.ventana.lstPlantillas.Items.Count - 1;
+                for (int i = 0; i < 10; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(100);
+                }
+                Assert.Equal(2, contestador.Vistos.Count);
+            }
+        }
     }
 }
