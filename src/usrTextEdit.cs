@@ -803,6 +803,14 @@ namespace DocumentoAlvevik
             if (e.KeyCode == Keys.V && lastKey.Equals(Keys.ControlKey))
                 IsPasted = true;
 
+            // Mono would copy and cut these keys with its own RTF, which ends in a \par that the
+            // selection may not hold; they go through Copiar and Cortar, as the context menu says.
+            switch (e.KeyData)
+            {
+                case Keys.Control | Keys.C: this.Copiar(); e.Handled = true; break;
+                case Keys.Control | Keys.X: this.Cortar(); e.Handled = true; break;
+            }
+
             // Mono keeps no undo step for a new line, so IsMaxLenghtReached could not take one back:
             // a new line past the limit is refused here, with the same message once the key is done.
             if (e.KeyCode == Keys.Enter && this.txtTexto.LineCount >= TotalMaxLines)

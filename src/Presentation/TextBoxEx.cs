@@ -157,14 +157,19 @@ namespace DocumentoAlvevik.Presentation
         /// </summary>
         public new string Rtf
         {
-            get
-            {
-                string rtf = base.Rtf;
-                if (Type.GetType("Mono.Runtime") != null && Regex.Matches(rtf, @"\\par\b").Count > this.Text.Split('\n').Length - 1)
-                    rtf = rtf.Remove(rtf.LastIndexOf("\\par"), 4);
-                return rtf;
-            }
+            get { return SinParDeMas(base.Rtf, this.Text); }
             set { base.Rtf = value; }
+        }
+
+        /// <summary>
+        /// Leaves out the last \par of Mono's RTF when the RTF holds more \par than the text has
+        /// line breaks.
+        /// </summary>
+        private static string SinParDeMas(string rtf, string texto)
+        {
+            if (Type.GetType("Mono.Runtime") != null && Regex.Matches(rtf, @"\\par\b").Count > texto.Split('\n').Length - 1)
+                rtf = rtf.Remove(rtf.LastIndexOf("\\par"), 4);
+            return rtf;
         }
 
         /// <summary>
@@ -186,50 +191,77 @@ namespace DocumentoAlvevik.Presentation
         private bool pegando;
 
         /// <summary>
-        /// Under Mono, setting SelectedRtf, and so Paste and Ctrl+V, with the caret on an empty line
-        /// that another empty line follows inserts the text and then throws NullReferenceException in
-        /// Document.PositionCaret. A space put at the start of the next line for the time of the
-        /// insertion keeps the caret's line out of that case; it is taken out again afterwards. The
-        /// steps raise a single TextChanged, once the paste is done, and Undo takes back the paste.
+        /// Under Mono the getter ends every selection's RTF with \par, a word inside a line too; as
+        /// in Rtf, the \par that the selected text does not hold is left out.
+        /// Under Mono the setter puts the first paragraph at the caret and each of the others at
+        /// the start of the next line, so the caret's line is split at the caret first and the
+        /// paragraphs join its two halves. With the caret at the end of a line that an empty line
+        /// follows, RTF with a \par throws NullReferenceException in Document.PositionCaret; a
+        /// space put at the start of the next line for the time of the insertion keeps the caret's
+        /// line out of that case. Mono leaves the caret off the end of the pasted text, so it is
+        /// put right after it. The steps raise a single TextChanged, once the paste is done, and
+        /// Undo takes back the paste.
         /// </summary>
-        private void InsertarFueraDeLineasVacias(MethodInvoker insertar)
-        {
-            string rtfAntes = this.Rtf;
-            this.pegando = true;
-            this.SelectedText = "";
-            int inicio = this.SelectionStart;
-            string texto = this.Text;
-            string resto = texto.Substring(inicio);
-            if ((inicio == 0 || texto[inicio - 1] == '\n') && (resto == "\n" || resto.StartsWith("\n\n")))
-            {
-                int despuesDelEspacio = this.TextLength - inicio - 1;
-                this.Select(inicio + 1, 0);
-                this.SelectedText = " ";
-                this.Select(inicio, 0);
-                insertar();
-                int caret = this.SelectionStart;
-                this.Select(this.TextLength - despuesDelEspacio - 1, 1);
-                this.SelectedText = "";
-                this.Select(caret, 0);
-            }
-            else
-            {
-                insertar();
-            }
-            this.pegando = false;
-            this.rtfAntesDePegar = rtfAntes;
-            this.OnTextChanged(EventArgs.Empty);
-        }
-
         public new string SelectedRtf
         {
-            get { return base.SelectedRtf; }
-            set { this.InsertarFueraDeLineasVacias(delegate { base.SelectedRtf = value; }); }
+            get { return SinParDeMas(base.SelectedRtf, this.SelectedText); }
+            set
+            {
+                if (Type.GetType("Mono.Runtime") == null)
+                {
+                    base.SelectedRtf = value;
+                    return;
+                }
+                string rtfAntes = this.Rtf;
+                this.pegando = true;
+                this.SelectedText = "";
+                int inicio = this.SelectionStart;
+                int despuesDelCaret = this.TextLength - inicio;
+                if (Regex.IsMatch(value, @"\\par\b"))
+                {
+                    this.SelectedText = "\n";
+                    this.Select(inicio, 0);
+                }
+                string resto = this.Text.Substring(inicio);
+                bool espacio = resto == "\n" || resto.StartsWith("\n\n");
+                int despuesDelEspacio = this.TextLength - inicio - 1;
+                if (espacio)
+                {
+                    this.Select(inicio + 1, 0);
+                    this.SelectedText = " ";
+                    this.Select(inicio, 0);
+                }
+                base.SelectedRtf = value;
+                if (espacio)
+                {
+                    this.Select(this.TextLength - despuesDelEspacio - 1, 1);
+                    this.SelectedText = "";
+                }
+                this.Select(this.TextLength - despuesDelCaret, 0);
+                this.pegando = false;
+                this.rtfAntesDePegar = rtfAntes;
+                this.OnTextChanged(EventArgs.Empty);
+            }
         }
 
+        /// <summary>
+        /// The clipboard's RTF goes through SelectedRtf above; text without RTF is pasted as it is.
+        /// </summary>
         public new void Paste()
         {
-            this.InsertarFueraDeLineasVacias(delegate { base.Paste(); });
+            if (Clipboard.ContainsText(TextDataFormat.Rtf))
+                this.SelectedRtf = Clipboard.GetText(TextDataFormat.Rtf);
+            else
+                base.Paste();
+        }
+
+        /// <summary>
+        /// Under Mono SelectAll selects nothing while the caret is on an empty last line, so the text
+        /// is selected from its start to its end instead.
+        /// </summary>
+        public new void SelectAll()
+        {
+            this.Select(0, this.TextLength);
         }
 
         /// <summary>

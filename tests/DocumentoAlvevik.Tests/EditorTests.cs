@@ -111,6 +111,7 @@ namespace DocumentoAlvevik.Tests
             Application.DoEvents();
             Assert.Equal("Hola\nHola\n", this.editor.txtTexto.Text);
             Assert.Equal("41", this.editor.txtLeftLinesCount.Text);
+            Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(this.editor.GetTextControl(), "Hola").Count);
             this.editor.txtTexto.Select(5, 4);
             Assert.True(this.editor.txtTexto.SelectionFont.Bold);
 
@@ -122,6 +123,26 @@ namespace DocumentoAlvevik.Tests
             Application.DoEvents();
             Assert.Equal("Hola\nHola\nHola\n", this.editor.txtTexto.Text);
             Assert.Equal("40", this.editor.txtLeftLinesCount.Text);
+        }
+
+        [Fact]
+        public void CopiarYPegar_DentroDeUnaLineaDejanElTextoEnOrdenYElCursorTrasLoPegado()
+        {
+            this.editor.txtTexto.SelectedText = "abcdef\nHola";
+            this.editor.txtTexto.Select(7, 4);
+            this.Click("btnCopiar");
+            this.editor.txtTexto.Select(3, 0);
+            this.Click("btnPegar");
+            Assert.Equal("abcHoladef\nHola", this.editor.txtTexto.Text);
+            Assert.Equal(7, this.editor.txtTexto.SelectionStart);
+
+            this.editor.txtTexto.Text = "uno\nx\ndos\ntres";
+            this.editor.txtTexto.Select(6, 8);
+            this.Tecla(new KeyEventArgs(Keys.Control | Keys.C));
+            this.editor.txtTexto.Select(4, 0);
+            this.Tecla(new KeyEventArgs(Keys.Control | Keys.V));
+            Assert.Equal("uno\ndos\ntresx\ndos\ntres", this.editor.txtTexto.Text);
+            Assert.Equal(12, this.editor.txtTexto.SelectionStart);
         }
 
         [Fact]
