@@ -64,6 +64,11 @@ namespace DocumentoAlvevik.Presentation
 
         #region Constructor
 
+        /// <summary>
+        /// The steps below that answer Mono's RichTextBox run only there.
+        /// </summary>
+        private static readonly bool enMono = Type.GetType("Mono.Runtime") != null;
+
         public TextBoxEx()
         {
             this.Multiline = true;
@@ -167,7 +172,7 @@ namespace DocumentoAlvevik.Presentation
         /// </summary>
         private static string SinParDeMas(string rtf, string texto)
         {
-            if (Type.GetType("Mono.Runtime") != null && Regex.Matches(rtf, @"\\par\b").Count > texto.Split('\n').Length - 1)
+            if (enMono && Regex.Matches(rtf, @"\\par\b").Count > texto.Split('\n').Length - 1)
                 rtf = rtf.Remove(rtf.LastIndexOf("\\par"), 4);
             return rtf;
         }
@@ -179,7 +184,7 @@ namespace DocumentoAlvevik.Presentation
         public new void LoadFile(string path, RichTextBoxStreamType fileType)
         {
             base.LoadFile(path, fileType);
-            if (Type.GetType("Mono.Runtime") != null)
+            if (enMono)
                 this.OnTextChanged(EventArgs.Empty);
         }
 
@@ -207,7 +212,7 @@ namespace DocumentoAlvevik.Presentation
             get { return SinParDeMas(base.SelectedRtf, this.SelectedText); }
             set
             {
-                if (Type.GetType("Mono.Runtime") == null)
+                if (!enMono)
                 {
                     base.SelectedRtf = value;
                     return;
