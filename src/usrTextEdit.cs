@@ -391,6 +391,12 @@ namespace DocumentoAlvevik
 
         public void Pegar()
         {
+            // Text without RTF, from another program, is pasted as it is.
+            if (!Clipboard.ContainsText(TextDataFormat.Rtf))
+            {
+                this.txtTexto.Paste();
+                return;
+            }
             // The clipboard RTF goes through a temporary control and is then read back as Rtf
             // before it is inserted at the selection.
             TextBoxEx TEClipTemp = new TextBoxEx();
@@ -414,13 +420,14 @@ namespace DocumentoAlvevik
 
         /// <summary>
         /// Sets the limit for a print mode using the current font size, or 10 pt if none is set
-        /// yet. If the text already exceeds the new limit, the previous limit is kept and it
-        /// returns false.
+        /// yet. If the text already exceeds the new limit, the previous limit and print mode are
+        /// kept and it returns false.
         /// </summary>
         public bool UpdateMaxLines(EnumPrinting tipoImpresion)
         {
             LoadCoords();
             int TotalMaxLinesLastValue = TotalMaxLines;
+            EnumPrinting printingLastValue = this.selectedPrinting;
 
             if (this.selectedFontSize == EnumFontSize.none)
             {
@@ -469,6 +476,7 @@ namespace DocumentoAlvevik
             if (IsMaxLenghtReached())
             {
                 TotalMaxLines = TotalMaxLinesLastValue;
+                this.selectedPrinting = printingLastValue;
                 return false;
             }
             else

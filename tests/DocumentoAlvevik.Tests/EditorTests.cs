@@ -91,6 +91,10 @@ namespace DocumentoAlvevik.Tests
             Assert.Equal("HolaHola", this.editor.txtTexto.Text.TrimEnd());
             this.editor.txtTexto.Select(0, 1);
             Assert.True(this.editor.txtTexto.SelectionFont.Bold);
+            Clipboard.SetText("Plano");
+            this.editor.txtTexto.Select(8, 0);
+            this.Click("btnPegar");
+            Assert.Equal("HolaHolaPlano", this.editor.txtTexto.Text.TrimEnd());
 
             this.Click("btnNuevo");
             Assert.Equal(string.Empty, this.editor.txtTexto.Text);
