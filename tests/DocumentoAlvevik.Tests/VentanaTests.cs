@@ -72,6 +72,8 @@ namespace DocumentoAlvevik.Tests
             Assert.Equal(0, this.ventana.cmbTipoImpresion.SelectedIndex);
             Assert.Equal(EnumTipoImpresion.HojaBlanco, GlobalConfiguration.CartaDocumento.enumTipoImpresion);
             Assert.Contains("linea", this.ventana.usrTextEdit.GetTextControl());
+            this.ventana.cmbTamanioFuente.SelectedIndex = 0;
+            Assert.Equal("13", this.ventana.usrTextEdit.txtLeftLinesCount.Text);
         }
 
         [Fact]
