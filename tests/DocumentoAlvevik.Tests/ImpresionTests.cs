@@ -20,7 +20,7 @@ namespace DocumentoAlvevik.Tests
         [Fact]
         public void PrintToPDF_TresPaginasOficioPorCartaUnaCartaPorDestinatario()
         {
-            GlobalConfiguration.CartaDocumento.Destinatarios.Add(new Destinatario { Nombre = "JUAN PÉREZ", Domicilio = "SAN MARTÍN 55", CodigoPostal = "5500", Localidad = "MENDOZA", Provincia = "MENDOZA" });
+            GlobalConfiguration.CartaDocumento.Destinatarios.Add(new Destinatario { Nombre = "JUAN PÉREZ", Domicilio = "SAN MARTÍN\t55", CodigoPostal = "5500", Localidad = "MENDOZA", Provincia = "MENDOZA" });
             usrTextEdit editor = new usrTextEdit();
             editor.SetTextControl("Por la presente intimo a usted a regularizar la deuda.");
             string pdf = Path.Combine(GlobalConfiguration.TempPath.Replace('\\', '/'), "carta.pdf");

@@ -115,6 +115,7 @@ namespace DocumentoAlvevik.Core.Printing
             streamWriter.Close();
             Bitmap b = CaptureAux(DocumentoAlvevik.Printing.IECapt.IECaptHelper.Shot(_generatedHtml));
             b.Save(_generatedOutputImage);
+            b.Dispose();
             // pd reads _generatedOutputImage when each page prints. That is why the file is saved
             // before Print is called, and why the path must not change until this call returns.
             pd.Print();
@@ -233,14 +234,16 @@ namespace DocumentoAlvevik.Core.Printing
             XGraphics gfx = XGraphics.FromPdfPage(page);
             MemoryStream png = new MemoryStream();
             b.Save(png, ImageFormat.Png);
+            b.Dispose();
             XImage img = XImage.FromStream(png);
             // This centres the image on the legal page. For example, a 500 pt wide image on a 612
             // pt page gets x = 56.
             double x = (page.Width.Point - img.PointWidth) / 2,
                     y = (page.Height.Point - img.PointHeight) / 2;
             gfx.DrawImage(img, x, y);
-            // The two copies are cloned only after the image has been drawn on the first page, so
-            // all three PDF pages show the same letter. Cloning earlier would give blank pages.
+            // The drawing is written to the page when its XGraphics is disposed, and the two
+            // copies are cloned only after that, so all three PDF pages show the same letter.
+            gfx.Dispose();
             page2 = (PdfPage)page.Clone();
             page3 = (PdfPage)page.Clone();
             doc.AddPage(page2);
@@ -291,7 +294,8 @@ namespace DocumentoAlvevik.Core.Printing
                         string[] elements = value.Strings[index].Split('\t');
                         gFullImage.DrawString(elements[0], new Font("Arial", 8, FontStyle.Regular), new SolidBrush(Color.Black), tmpStartpoint.X, tmpStartpoint.Y);
                         gFullImage.DrawString(elements[1], new Font("Arial", 8, FontStyle.Regular), new SolidBrush(Color.Black), tmpStartpoint.X + daPrintLayout.printingCoords.FormularioPreimpresoSeparacion1, tmpStartpoint.Y);
-                         gFullImage.DrawString(elements[2], new Font("Arial", 8, FontStyle.Regular), new SolidBrush(Color.Black), tmpStartpoint.X + daPrintLayout.printingCoords.FormularioPreimpresoSeparacion2, tmpStartpoint.Y);
+                        if (elements.Length > 2)
+                            gFullImage.DrawString(elements[2], new Font("Arial", 8, FontStyle.Regular), new SolidBrush(Color.Black), tmpStartpoint.X + daPrintLayout.printingCoords.FormularioPreimpresoSeparacion2, tmpStartpoint.Y);
                     }
                     else
                     {
@@ -302,6 +306,8 @@ namespace DocumentoAlvevik.Core.Printing
             }
             string path = GlobalConfiguration.TempPath + System.Guid.NewGuid().ToString() + ".png";
             fullImage.Save(path);
+            gFullImage.Dispose();
+            fullImage.Dispose();
             return path;
         }
         private static Bitmap CaptureAux(Bitmap image)
@@ -317,6 +323,8 @@ namespace DocumentoAlvevik.Core.Printing
             FullImageG.DrawImage(image, daPrintLayout.printingCoords.BodyX + GlobalConfiguration.EdgeXFix,
                                         daPrintLayout.printingCoords.BodyY + GlobalConfiguration.EdgeYFix,
                                         image.Width, image.Height);
+            FullImageG.Dispose();
+            image.Dispose();
             return FullImage;
         }
     }
