@@ -189,14 +189,18 @@ namespace DocumentoAlvevik.Tests
             this.ventana.clbRemitentes.SetItemChecked(0, true);
             this.ventana.clbDestinatarios.SetItemChecked(1, true);
             this.ventana.txtNombreCarta.Text = "Reclamo";
+            ListBox enlazada = new ListBox { BindingContext = new BindingContext(), DataSource = GlobalConfiguration.CartaDocumentos };
             this.ventana.btnGuardarCarta.PerformClick();
 
             this.Reiniciar();
+            Assert.Equal(GlobalConfiguration.CartaDocumentos.Count, enlazada.Items.Count);
             this.ventana.lstCartas.SelectedIndex = this.ventana.lstCartas.Items.Count - 1;
 
             Assert.Equal("Cuerpo de la carta", this.ventana.usrTextEdit.txtTexto.Text.TrimEnd());
             Assert.Equal("ESTUDIO GÓMEZ", ((Remitente)Assert.Single(this.ventana.clbRemitentes.CheckedItems.Cast<object>())).Nombre);
             Assert.Equal("JUAN PÉREZ", ((Destinatario)Assert.Single(this.ventana.clbDestinatarios.CheckedItems.Cast<object>())).Nombre);
+            enlazada.BindingContext[GlobalConfiguration.CartaDocumentos].AddNew();
+            Assert.Equal(GlobalConfiguration.CartaDocumentos.Count, enlazada.Items.Count);
         }
 
         [Fact]
@@ -205,9 +209,11 @@ namespace DocumentoAlvevik.Tests
             string origen = Path.Combine(Path.GetTempPath(), "Intimacion.rtf");
             File.WriteAllText(origen, @"{\rtf1\ansi Texto de la plantilla\par}");
 
+            ListBox enlazada = new ListBox { BindingContext = new BindingContext(), DataSource = GlobalConfiguration.Plantillas };
             using (new Contestador(origen))
                 this.ventana.btnImportarPlantilla.PerformClick();
             this.Reiniciar();
+            Assert.Equal(GlobalConfiguration.Plantillas.Count, enlazada.Items.Count);
             this.ventana.lstPlantillas.SelectedIndex = this.ventana.lstPlantillas.Items.Count - 1;
 
             Plantilla plantilla = (Plantilla)this.ventana.lstPlantillas.SelectedItem;

@@ -16,14 +16,16 @@ namespace DocumentoAlvevik.Entities.Collections
 
         /// <summary>
         /// Refills this same instance rather than replacing it, so controls bound to it stay
-        /// attached. The list is cleared first; if the stored collection comes back null, AddRange
-        /// throws and the list stays empty.
+        /// attached, and ListChanged tells them to read it again. The list is cleared first; if the
+        /// stored collection comes back null, AddRange throws and the list stays empty.
         /// </summary>
         public object Load()
         {
             this.Clear();
             this.AddRange((CartaDocumentosSaveAs)DocumentoAlvevik.DataAccess.ManagerDAL.
                 Load(GlobalConfiguration.CartasDocumentosXmlFile, typeof(CartaDocumentosSaveAs)));
+            if (this.ListChanged != null)
+                this.ListChanged(this, new ListChangedEventArgs(ListChangedType.Reset, -1));
             return this;
         }
 
@@ -46,7 +48,11 @@ namespace DocumentoAlvevik.Entities.Collections
 
         public object AddNew()
         {
-            throw new NotSupportedException();
+            CartaDocumentoSaveAs carta = new CartaDocumentoSaveAs();
+            this.Add(carta);
+            if (this.ListChanged != null)
+                this.ListChanged(this, new ListChangedEventArgs(ListChangedType.ItemAdded, this.Count - 1));
+            return carta;
         }
 
         public bool AllowEdit
@@ -68,12 +74,16 @@ namespace DocumentoAlvevik.Entities.Collections
         {
             this.sortDirection = direction;
             this.sortProperty = property;
-            // Compares by Nombre with culture-sensitive CompareTo; a null Nombre on the left
-            // throws. List.Sort is not stable, so entries with equal names may swap places.
+            // Compares the requested property as text, culture-sensitive, with null first, and
+            // reverses the order for a descending sort. List.Sort is not stable, so entries with
+            // equal values may swap places.
             this.Sort(delegate(CartaDocumentoSaveAs d1, CartaDocumentoSaveAs d2)
             {
-                return d1.Nombre.CompareTo(d2.Nombre);
+                int orden = string.Compare(Convert.ToString(property.GetValue(d1)), Convert.ToString(property.GetValue(d2)));
+                return direction == ListSortDirection.Descending ? -orden : orden;
             });
+            if (this.ListChanged != null)
+                this.ListChanged(this, new ListChangedEventArgs(ListChangedType.Reset, -1));
         }
 
         public int Find(PropertyDescriptor property, object key)
@@ -83,7 +93,7 @@ namespace DocumentoAlvevik.Entities.Collections
 
         public bool IsSorted
         {
-            get { return true; }
+            get { return this.sortProperty != null; }
         }
 
         public event ListChangedEventHandler ListChanged;

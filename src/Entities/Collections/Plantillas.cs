@@ -22,12 +22,15 @@ namespace DocumentoAlvevik.Entities.Collections
 
         /// <summary>
         /// Replaces the contents in place rather than creating a new list, so existing bindings
-        /// keep this instance. Returns this to allow chaining.
+        /// keep this instance, and ListChanged tells them to read it again. Returns this to allow
+        /// chaining.
         /// </summary>
         public Plantillas Load()
         {
             this.Clear();
             this.AddRange((Plantillas)ManagerDAL.Load(GlobalConfiguration.PlantillasXmlFile, typeof(Plantillas)));
+            if (ListChanged != null)
+                ListChanged(this, new ListChangedEventArgs(ListChangedType.Reset, -1));
             return this;
         }
 
@@ -40,7 +43,11 @@ namespace DocumentoAlvevik.Entities.Collections
 
         public object AddNew()
         {
-            throw new NotSupportedException();
+            Plantilla plantilla = new Plantilla();
+            Add(plantilla);
+            if (ListChanged != null)
+                ListChanged(this, new ListChangedEventArgs(ListChangedType.ItemAdded, Count - 1));
+            return plantilla;
         }
 
         public bool AllowEdit
@@ -59,8 +66,9 @@ namespace DocumentoAlvevik.Entities.Collections
         }
 
         /// <summary>
-        /// Sorts ascending by Nombre with string CompareTo. The requested property and direction
-        /// are stored and reported back through SortProperty and SortDirection.
+        /// Sorts by the requested property as text, culture-sensitive, in the requested direction.
+        /// The property and direction are stored and reported back through SortProperty and
+        /// SortDirection.
         /// </summary>
         public void ApplySort(PropertyDescriptor property, ListSortDirection direction)
         {
@@ -68,8 +76,11 @@ namespace DocumentoAlvevik.Entities.Collections
             sortProperty = property;
             Sort(delegate(DocumentoAlvevik.Entities.Plantilla p1, DocumentoAlvevik.Entities.Plantilla p2)
             {
-                return p1.Nombre.CompareTo(p2.Nombre);
+                int orden = string.Compare(Convert.ToString(property.GetValue(p1)), Convert.ToString(property.GetValue(p2)));
+                return direction == ListSortDirection.Descending ? -orden : orden;
             });
+            if (ListChanged != null)
+                ListChanged(this, new ListChangedEventArgs(ListChangedType.Reset, -1));
         }
 
         public int Find(PropertyDescriptor property, object key)
@@ -79,7 +90,7 @@ namespace DocumentoAlvevik.Entities.Collections
 
         public bool IsSorted
         {
-            get { return true; }
+            get { return sortProperty != null; }
         }
 
         public event ListChangedEventHandler ListChanged;
