@@ -105,6 +105,7 @@ namespace DocumentoAlvevik.Import
                             
                             cartaDocumentoSaveAs.Remitente = remitente;
                             cartaDocumentoSaveAs.NombreRemitente = remitente.Nombre;
+                            rs.Dispose();
                         }
                         
                         using (SqlCeCommand cmdDestinatario = new SqlCeCommand("SELECT * FROM Destinatario Where Id=@id", cnn))
@@ -121,6 +122,7 @@ namespace DocumentoAlvevik.Import
 
                             cartaDocumentoSaveAs.Destinatario = destinatario;
                             cartaDocumentoSaveAs.NombreDestinatario = destinatario.Nombre;
+                            rs.Dispose();
                         }
                         // The letter name becomes the file name. File.Copy without overwrite
                         // throws if the target exists, so two letters with the same name, or a

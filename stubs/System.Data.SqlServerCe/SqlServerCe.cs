@@ -127,7 +127,7 @@ namespace System.Data.SqlServerCe
         }
     }
 
-    public class SqlCeDataReader
+    public class SqlCeDataReader : IDisposable
     {
         protected readonly SqliteDataReader Lector;
 
@@ -154,6 +154,11 @@ namespace System.Data.SqlServerCe
         public object this[int ordinal]
         {
             get { return this.Lector[ordinal]; }
+        }
+
+        public void Dispose()
+        {
+            this.Lector.Dispose();
         }
     }
 
