@@ -278,11 +278,7 @@ namespace DocumentoAlvevik
         {
             try
             {
-                // rTxtTexto is the same control as txtTexto, so the assignment after LoadFile
-                // leaves the reference unchanged.
-                TextBoxEx rTxtTexto = this.txtTexto;
-                rTxtTexto.LoadFile(path, RichTextBoxStreamType.RichText);
-                this.txtTexto = rTxtTexto;
+                this.txtTexto.LoadFile(path, RichTextBoxStreamType.RichText);
             }
             catch (Exception ex)
             {
@@ -301,9 +297,7 @@ namespace DocumentoAlvevik
             {
                 try
                 {
-                    TextBoxEx rTxtTexto = this.txtTexto;
-                    rTxtTexto.LoadFile(of.FileName, RichTextBoxStreamType.RichText);
-                    this.txtTexto = rTxtTexto;
+                    this.txtTexto.LoadFile(of.FileName, RichTextBoxStreamType.RichText);
                 }
                 catch (Exception ex)
                 {
@@ -338,12 +332,8 @@ namespace DocumentoAlvevik
 
         public void Cortar()
         {
-            // This is the same instance as txtTexto, so clearing its SelectedText removes the cut
-            // text from the editor.
-            RichTextBox TEClipTemp = this.txtTexto;
-
             Clipboard.SetText(this.txtTexto.SelectedRtf, TextDataFormat.Rtf);
-            TEClipTemp.SelectedText = "";
+            this.txtTexto.SelectedText = "";
 
         }
 
