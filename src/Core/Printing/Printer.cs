@@ -122,10 +122,9 @@ namespace DocumentoAlvevik.Core.Printing
         }
         private static void printDoc_BeginPrint(object sender, PrintEventArgs e)
         {
-            // Legal paper of 8.5 x 14 inches in hundredths of an inch. RawKind 5 is the Windows
-            // paper code for Legal.
+            // Legal paper of 8.5 x 14 inches in hundredths of an inch.
             PaperSize oficio = new PaperSize("Legal", 850, 1400);
-            oficio.RawKind = 5;
+            oficio.RawKind = (int)PaperKind.Legal;
             pd.PrinterSettings.DefaultPageSettings.PaperSize = oficio;
             pd.PrinterSettings.PrinterName = pd.PrinterSettings.DefaultPageSettings.PrinterSettings.PrinterName;
             pd.DefaultPageSettings.PaperSize = pd.PrinterSettings.DefaultPageSettings.PaperSize;
@@ -140,11 +139,7 @@ namespace DocumentoAlvevik.Core.Printing
             PrinterBounds bounds = new PrinterBounds(e);
             Bitmap img = new Bitmap(_generatedOutputImage);
 
-            Rectangle rec;
-            rec = new Rectangle();
-            rec = bounds.Bounds;
-
-            e.Graphics.DrawImage(img, rec);
+            e.Graphics.DrawImage(img, bounds.Bounds);
 
             // Each print job draws exactly one page. The three copies come from the Copies setting
             // kept from the dialog.
@@ -226,8 +221,6 @@ namespace DocumentoAlvevik.Core.Printing
             Bitmap b = CaptureAux(DocumentoAlvevik.Printing.IECapt.IECaptHelper.Shot(_generatedHtml));
 
             PdfPage page = new PdfPage();
-            PdfPage page2 = new PdfPage();
-            PdfPage page3 = new PdfPage();
             page.Size = PdfSharp.PageSize.Legal;
             doc.AddPage(page);
 
@@ -244,8 +237,8 @@ namespace DocumentoAlvevik.Core.Printing
             // The drawing is written to the page when its XGraphics is disposed, and the two
             // copies are cloned only after that, so all three PDF pages show the same letter.
             gfx.Dispose();
-            page2 = (PdfPage)page.Clone();
-            page3 = (PdfPage)page.Clone();
+            PdfPage page2 = (PdfPage)page.Clone();
+            PdfPage page3 = (PdfPage)page.Clone();
             doc.AddPage(page2);
             doc.AddPage(page3);
            
