@@ -17,14 +17,12 @@ namespace DocumentoAlvevik.Helpers
         {
             try
             {
-                string XmlizedString = null;
                 MemoryStream memoryStream = new MemoryStream();
                 XmlSerializer xs = new XmlSerializer(pObject.GetType());
                 XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream,
                 Encoding.UTF8);
                 xs.Serialize(xmlTextWriter, pObject);
-                memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
-                XmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
+                string XmlizedString = UTF8ByteArrayToString(memoryStream.ToArray());
                 return XmlizedString.Trim();
             }
             catch (Exception e)
@@ -41,7 +39,6 @@ namespace DocumentoAlvevik.Helpers
         {
             XmlSerializer xs = new XmlSerializer(type);
             MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(pXmlizedString));
-            XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
             return xs.Deserialize(memoryStream);
         }
 
@@ -53,7 +50,7 @@ namespace DocumentoAlvevik.Helpers
 
             UTF8Encoding encoding = new UTF8Encoding();
             String constructedString = encoding.GetString(characters);
-            return (constructedString);
+            return constructedString;
         }
 
         static private Byte[] StringToUTF8ByteArray(String pXmlString)
