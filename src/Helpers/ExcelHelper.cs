@@ -55,14 +55,14 @@ namespace DocumentoAlvevik.Helpers
             // 65536, the last row of an .xls sheet.
             for (int i = 3; i <= 65536; i++)
             {
-                Excel.Range range = (Excel.Range)excelWorksheet.get_Range("B" + i.ToString(), "F" + i.ToString());
+                Excel.Range range = excelWorksheet.get_Range("B" + i.ToString(), "F" + i.ToString());
                 System.Array array = (System.Array)range.Cells.get_Value(System.Reflection.Missing.Value);
                 string[] stringArray = ConvertToStringArray(array);
 
                 int emptyCount = 0;
                 for (int m = 0; m < stringArray.Length; m++)
                 {
-                    if (stringArray[m].ToString().Trim() == string.Empty)
+                    if (stringArray[m].Trim() == string.Empty)
                         emptyCount++;
                 }
                 if (emptyCount == stringArray.Length)
@@ -113,14 +113,14 @@ namespace DocumentoAlvevik.Helpers
             // Same row rules as ImportDestinatarios, over the nine columns B to J.
             for (int i = 3; i <= 65536; i++)
             {
-                Excel.Range range = (Excel.Range)excelWorksheet.get_Range("B" + i.ToString(), "J" + i.ToString());
+                Excel.Range range = excelWorksheet.get_Range("B" + i.ToString(), "J" + i.ToString());
                 System.Array array = (System.Array)range.Cells.get_Value(System.Reflection.Missing.Value);
                 string[] stringArray = ConvertToStringArray(array);
 
                 int emptyCount = 0;
                 for (int m = 0; m < stringArray.Length; m++)
                 {
-                    if (stringArray[m].ToString().Trim() == string.Empty)
+                    if (stringArray[m].Trim() == string.Empty)
                         emptyCount++;
                 }
                 if (emptyCount == stringArray.Length)
