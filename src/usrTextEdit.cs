@@ -318,8 +318,7 @@ namespace DocumentoAlvevik
             sf.RestoreDirectory = true;
             if (sf.ShowDialog() != DialogResult.OK)
                 return;
-            string path = sf.FileName;
-            this.txtTexto.SaveFile(path, RichTextBoxStreamType.RichText);
+            this.txtTexto.SaveFile(sf.FileName, RichTextBoxStreamType.RichText);
         }
 
         public void Copiar()
